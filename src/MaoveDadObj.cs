@@ -109,7 +109,7 @@ public class MaoveDadObj : MonoBehaviour
             }
             else if (Level == "after")
             {
-                if (GameObject.FindWithTag("fruits") == null || GameObject.FindWithTag("TopFruites") == null && GameObject.Find("LevelFailObj(Clone)") == null)
+                if ((GameObject.FindWithTag("fruits") == null || GameObject.FindWithTag("TopFruites") == null) && GameObject.Find("LevelFailObj(Clone)") == null)
                 {
                     StartCoroutine("LevelFail");
                     LevelSuccessScript.IsDialogComplete = true;

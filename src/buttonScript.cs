@@ -34,15 +34,15 @@ public class buttonScript : MonoBehaviour
 			guiTexture.texture = normalBtnImage;
 		}
 		audioSource = gameObject.AddComponent<AudioSource> ();
-		// Swaps the two images so the sound button starts in its "off" look when sound was saved
-		// as off.
+		// Swaps the two images so the sound button starts in its "off" look, and muted, when sound
+		// was saved as off.
 		if(PlayerPrefs.GetString("sound") == "false" && guiTexture.name == "sound_btn")
 		{
 			temp = normalBtnImage;
 			normalBtnImage = SelecterBtnImage;
 			SelecterBtnImage = temp;
 			guiTexture.texture = normalBtnImage;
-			AudioListener.pause = false;
+			AudioListener.pause = true;
 
 		}
 	}

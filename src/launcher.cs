@@ -43,8 +43,7 @@ public class launcher : MonoBehaviour {
 			IsPowerBg =false;
 			if(Application.loadedLevel ==8)
 			{
-				// In scene 8 a mouse shot also needs Monster.IsContinue, and its speed is force
-				// alone, without the charge.
+				// In scene 8 a mouse shot also needs Monster.IsContinue.
 				if(Time.timeScale == 1f && Monster.IsContinue)
 				{
 					ArrowBarr.transform.localScale = new Vector3(0f,ArrowBarr.transform.localScale.y ,ArrowBarr.transform.localScale.z);	
@@ -53,7 +52,7 @@ public class launcher : MonoBehaviour {
 					arrow.transform.eulerAngles = new Vector3(transform.GetChild (0).eulerAngles.x,transform.GetChild (0).eulerAngles.y,transform.GetChild (0).eulerAngles.z); 
 					// The 3-degree addition offsets the launch direction slightly above the aim
 					// line; this offset appears in every shot.
-					arrow.transform.GetChild(0).rigidbody2D.velocity = new Vector2 (force * Mathf.Cos (Mathf.Deg2Rad * (targetAngle+3)), force * Mathf.Sin (Mathf.Deg2Rad * (targetAngle+3)));
+					arrow.transform.GetChild(0).rigidbody2D.velocity = new Vector2 (force*ArrowHealthPower * Mathf.Cos (Mathf.Deg2Rad * (targetAngle+3)), force*ArrowHealthPower * Mathf.Sin (Mathf.Deg2Rad * (targetAngle+3)));
 					head = Resources.Load<Sprite>("head1");
 					GameObject.Find("squirrel_head").GetComponent<SpriteRenderer>().sprite=head;
 					AudioSourceArrow.clip=Resources.Load ("sounds/Arrow") as AudioClip;

@@ -57,9 +57,9 @@ public class maove_man : MonoBehaviour {
 			}
 			else if(Level == "after")
 			{
-				// && binds tighter than ||, so losing the "fruits" group triggers this without the
-				// LevelFailObj check.
-				if(GameObject.FindWithTag("fruits") == null || GameObject.FindWithTag("TopFruites") == null && GameObject.Find("LevelFailObj(Clone)")== null)
+				// "after" fails the level once either fruit group is gone; the LevelFailObj check
+				// stops a second dialog.
+				if((GameObject.FindWithTag("fruits") == null || GameObject.FindWithTag("TopFruites") == null) && GameObject.Find("LevelFailObj(Clone)")== null)
 				{	
 					StartCoroutine("LevelFail");
 					LevelSuccessScript.IsDialogComplete = true;

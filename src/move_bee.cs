@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 /// <summary>
 /// A bee that can be turned back by fruit, and that reaches "BeeReturn" to set the dialog flag.
@@ -76,5 +77,18 @@ public class move_bee : MonoBehaviour
 
         }
 
+    }
+
+    /// <summary>
+    /// Waits 0.2 s of scaled time, plays the End sound, shows the fail screen and freezes the game.
+    /// </summary>
+    IEnumerator LevelFail()
+    {
+        yield return new WaitForSeconds(0.2f);
+        AudioSource AudioSourceEnd = gameObject.AddComponent<AudioSource>();
+        AudioSourceEnd.clip = Resources.Load("sounds/End") as AudioClip;
+        AudioSourceEnd.Play();
+        Instantiate(Resources.Load("LevelFailObj"));
+        Time.timeScale = 0;
     }
 }
