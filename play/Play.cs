@@ -85,6 +85,6 @@ public static class Play
         Animator animator = g.GetComponent<Animator>();
         if (animator) s += string.Concat(animator.values.Select(p => " " + p.Key + "=" + p.Value));
         Console.WriteLine(s);
-        foreach (Transform c in t.children.ToList()) Show(c, indent + "  ");
+        foreach (Transform c in t.children) Show(c, indent + "  ");
     }
 }

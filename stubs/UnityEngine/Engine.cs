@@ -115,7 +115,7 @@ namespace UnityEngine
             if (!routines.Contains(r)) routines.Add(r);
         }
 
-        static IEnumerable<T> Active<T>() where T : Component
+        static List<T> Active<T>() where T : Component
         {
             return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
         }
@@ -125,7 +125,7 @@ namespace UnityEngine
         // trigger overlap sends OnTriggerStay2D.
         static void Contacts()
         {
-            List<BoxCollider2D> boxes = Active<BoxCollider2D>().ToList();
+            List<BoxCollider2D> boxes = Active<BoxCollider2D>();
             HashSet<Tuple<BoxCollider2D, BoxCollider2D>> now = new HashSet<Tuple<BoxCollider2D, BoxCollider2D>>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -171,7 +171,8 @@ namespace UnityEngine
             }
             if (down && !wasDown)
             {
-                Vector3 world = Camera.main == null ? pointer : Camera.main.ScreenToWorldPoint(pointer);
+                Camera camera = Camera.main;
+                Vector3 world = camera == null ? pointer : camera.ScreenToWorldPoint(pointer);
                 GUITexture button = Active<GUITexture>().FirstOrDefault(t => t.HitTest(pointer));
                 BoxCollider2D box = Active<BoxCollider2D>().FirstOrDefault(c => c.Contains(world));
                 pressed = button != null ? button.gameObject : box != null ? box.gameObject : null;
