@@ -68,7 +68,7 @@ public class MaoveDadObj : MonoBehaviour
         if (type == "single")
         {
             // Fails the level once no fruit is left. The lookup of the spawned fail object keeps
-            // later frames from starting it again.
+            // later frames from starting it again; LevelFail drops those started during its wait.
             if (GameObject.FindWithTag("fruits") == null && GameObject.Find("LevelFailObj(Clone)") == null)
             {
                 StartCoroutine("LevelFail");
@@ -314,11 +314,12 @@ public class MaoveDadObj : MonoBehaviour
 
     /// <summary>
     /// Waits 0.2 s of scaled time, shows the fail screen, stops the boss waves, then freezes the
-    /// game with timeScale 0.
+    /// game with timeScale 0. Only the first of the LevelFails started meanwhile shows it.
     /// </summary>
     IEnumerator LevelFail()
     {
         yield return new WaitForSeconds(0.2f);
+        if (GameObject.Find("LevelFailObj(Clone)") != null) yield break;
         AudioSourceEnd.clip = Resources.Load("sounds/End") as AudioClip;
         AudioSourceEnd.volume = 1;
         AudioSourceEnd.Play();

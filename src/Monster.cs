@@ -155,6 +155,8 @@ public class Monster : MonoBehaviour
     IEnumerator LevelFail()
     {
         yield return new WaitForSeconds(0.2f);
+        // Each frame of the wait may start another LevelFail; only the first shows the screen.
+        if (GameObject.Find("LevelFailObj(Clone)") != null) yield break;
         AudioSourceEnd.clip = Resources.Load("sounds/End") as AudioClip;
         AudioSourceEnd.volume = 1;
         AudioSourceEnd.Play();

@@ -196,6 +196,8 @@ public class maove_man : MonoBehaviour {
 	IEnumerator LevelFail()
 	{
 		yield return new WaitForSeconds(0.2f);
+		// Each frame of the wait may start another LevelFail; only the first shows the dialog.
+		if(GameObject.Find("LevelFailObj(Clone)") != null) yield break;
 		AudioSourceEnd.clip=Resources.Load ("sounds/End") as AudioClip;
 		AudioSourceEnd.Play();
 		Instantiate (Resources.Load ("LevelFailObj"));

@@ -217,12 +217,16 @@ public class JobTests
         Assert.Null(Find("Rabit"));
         Assert.Null(Find("LevelFailObj(Clone)"));
 
-        Start(2);
-        string output = Type("wait 30");
-        Assert.Null(GameObject.FindWithTag("fruits"));
-        Assert.NotNull(Find("LevelFailObj(Clone)"));
-        Assert.Contains("sound End", output);
-        Assert.Equal(0f, Time.timeScale);
+        // Every walker of a single (2) or a "before" level (3) sees the last fruit go: one dialog.
+        foreach (int scene in new[] { 2, 3 })
+        {
+            Start(scene);
+            string output = Type("wait 30");
+            Assert.Null(GameObject.FindWithTag("fruits"));
+            Assert.Equal(1, Count("LevelFailObj(Clone)"));
+            Assert.Single(output.Split('\n'), l => l == "sound End");
+            Assert.Equal(0f, Time.timeScale);
+        }
     }
 
     [Fact]
