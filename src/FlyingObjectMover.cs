@@ -9,6 +9,7 @@ public class FlyingObjectMover : MonoBehaviour
 
     private Animator animate;
     private bool IsFruit;
+    private bool WallTrigger;
     public float x, y;
     GameObject red;
     void Start()
@@ -29,7 +30,7 @@ public class FlyingObjectMover : MonoBehaviour
             animate.SetInteger("hit_active", 0);
             rigidbody2D.velocity = new Vector2(x, y);
         }
-        else if ((int)transform.eulerAngles.y != 180 && IsFruit == false)
+        else if ((int)transform.eulerAngles.y != 180 && IsFruit == false && !WallTrigger)
         {
             rigidbody2D.velocity = new Vector2(x, y);
         }
@@ -44,6 +45,7 @@ public class FlyingObjectMover : MonoBehaviour
 
         if (coll.gameObject.name == "wall4")
         {
+            WallTrigger = true;
             rigidbody2D.velocity = new Vector2(0, 0);
             animate = GetComponent<Animator>();
             animate.SetInteger("hit_active", 1);
@@ -64,6 +66,7 @@ public class FlyingObjectMover : MonoBehaviour
             // destroyed.
             coll.transform.GetChild(0).parent = transform;
 
+            Destroy(coll.transform.gameObject);
             Destroy(coll);
             Destroy(gameObject, 1f);
 

@@ -108,9 +108,9 @@ public class Monster : MonoBehaviour
 
             NoOfArrows++;
 
-            // Each tail is removed after 1 s so they don't pile up. Find returns the first child
-            // with that name.
-            Destroy(transform.Find("arrow_tail").gameObject, 1);
+            // Each tail is removed after 1 s so they don't pile up. The tail just moved here is the
+            // last child; Find would return an older one.
+            Destroy(transform.GetChild(transform.childCount - 1).gameObject, 1);
             // The bar moves only at 4, 8, 12 and 16 hits (0.3, 0.6, 0.9, 1). Hits in between leave
             // it unchanged.
             if (NoOfArrows == 4)

@@ -77,7 +77,7 @@ public class MoveDadObjCp : MonoBehaviour {
             // Reparenting the arrow's child keeps it stuck in the monster, so it is destroyed with
             // the monster after 1 second.
             coll.transform.GetChild(0).parent = transform;
-            // This removes only the arrow's collider component, not its object.
+            Destroy(coll.transform.gameObject);
             Destroy(coll);
             Destroy(gameObject, 1.0f);
         }

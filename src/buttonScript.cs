@@ -33,7 +33,7 @@ public class buttonScript : MonoBehaviour
 		{
 			guiTexture.texture = normalBtnImage;
 		}
-		audioSource = gameObject.AddComponent<AudioSource> ();
+		if(audioSource == null) audioSource = gameObject.AddComponent<AudioSource> ();
 		// Swaps the two images so the sound button starts in its "off" look, and muted, when sound
 		// was saved as off.
 		if(PlayerPrefs.GetString("sound") == "false" && guiTexture.name == "sound_btn")

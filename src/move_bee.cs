@@ -72,6 +72,7 @@ public class move_bee : MonoBehaviour
 
             coll.transform.GetChild(0).parent = transform;
 
+            Destroy(coll.transform.gameObject);
             Destroy(coll);
             Destroy(gameObject, 1f);
 
