@@ -198,7 +198,10 @@ namespace UnityEngine
             MethodInfo m;
             if (!methods.TryGetValue(key, out m))
                 methods[key] = m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m != null) m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg });
+            if (m == null) return;
+            // As in Unity, a script's exception is logged and the frame goes on.
+            try { m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+            catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
         }
 
         internal static IEnumerable<Transform> Hierarchy(Transform t)

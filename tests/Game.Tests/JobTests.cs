@@ -337,6 +337,16 @@ public class JobTests
     }
 
     [Fact]
+    public void AnArrowThatMeetsTwoMinionsAtOnceKillsOneAndPlayGoesOn()
+    {
+        Start(8);
+        Type("wait 2", "press 320 230", "release", "wait 1.6");
+        Assert.Contains("sound DeathBona2", Shoot(730, 400, "0.6") + Type("wait 0.8"));
+        Type("wait 1.5");
+        Assert.Equal(5, Find("Monster").transform.children.Count(c => c.name.EndsWith("(Clone)")));
+    }
+
+    [Fact]
     public void J10_ClearingTheMonsterOfScene13LoadsTheEnd()
     {
         Start(13);
