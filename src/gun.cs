@@ -24,9 +24,7 @@ public class gun : MonoBehaviour {
 		Vector2 direction = (Vector2)Camera.main.ScreenToWorldPoint (transform.position);
 			Vector2 position = new Vector2 (target.x, target.y) - direction;
 			position.Normalize ();
-			// The constant converts radians to degrees, so targetAngle is in degrees for
-			// Quaternion.Euler.
-			targetAngle = Mathf.Atan2 (position.y, position.x) * 57.29578f;
+			targetAngle = Mathf.Atan2 (position.y, position.x) * Mathf.Rad2Deg;
 			// With turnSpeed 500 the Slerp factor is above 1 at any normal frame rate, so Unity
 			// clamps it and the turret snaps to the target.
 			transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.Euler (0f, 0f, targetAngle), (turnSpeed * Time.deltaTime));
@@ -39,7 +37,7 @@ public class gun : MonoBehaviour {
             // Shots fly at 5 units per second along targetAngle; e.g. at 90 degrees velocity is
             // (0, 5).
             machine_bomb.rigidbody2D.velocity = new Vector2(5 * Mathf.Cos(Mathf.Deg2Rad * targetAngle), 5 * Mathf.Sin(Mathf.Deg2Rad * targetAngle));
-            time = Time.time + 2;
+            time = Time.time + interval;
         }
 	}
 }

@@ -174,7 +174,7 @@ public class launcher : MonoBehaviour {
 			moveTowards = (Vector2)Camera.main.ScreenToWorldPoint (touchPostion);		
 			movement = moveTowards - direction;	
 		}
-		targetAngle = Mathf.Atan2 (movement.y, movement.x) * 57.29578f;
+		targetAngle = Mathf.Atan2 (movement.y, movement.x) * Mathf.Rad2Deg;
 		// AngleOffset rotates only the sprite; shots use targetAngle, so the offset does not
 		// change where arrows go.
 		transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.Euler(0f,0,targetAngle+AngleOffset), (turnSpeed * Time.deltaTime));	
