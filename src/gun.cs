@@ -21,7 +21,7 @@ public class gun : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         Vector3 target = Camera.main.ScreenToWorldPoint(go.transform.position);
-		Vector2 direction = (Vector2)Camera.main.ScreenToWorldPoint (transform.position);
+		Vector2 direction = Camera.main.ScreenToWorldPoint (transform.position);
 			Vector2 position = new Vector2 (target.x, target.y) - direction;
 			position.Normalize ();
 			targetAngle = Mathf.Atan2 (position.y, position.x) * Mathf.Rad2Deg;

@@ -106,7 +106,7 @@ public class launcher : MonoBehaviour {
 		}
 	}
 	void Update () {					
-		Vector2 direction = (Vector2)transform.position;
+		Vector2 direction = transform.position;
 		if (Input.touchCount > 0){
 			foreach(Touch touch  in Input.touches)
 			{
@@ -166,12 +166,12 @@ public class launcher : MonoBehaviour {
 		// recorded touch.
 		if(Application.platform == RuntimePlatform.WindowsWebPlayer || Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor)
 		{
-			moveTowards = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+			moveTowards = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			movement = moveTowards - direction;	
 		}
 		else
 		{
-			moveTowards = (Vector2)Camera.main.ScreenToWorldPoint (touchPostion);		
+			moveTowards = Camera.main.ScreenToWorldPoint (touchPostion);		
 			movement = moveTowards - direction;	
 		}
 		targetAngle = Mathf.Atan2 (movement.y, movement.x) * Mathf.Rad2Deg;
