@@ -71,7 +71,6 @@ public class Monster : MonoBehaviour
     }
     int CountArrow()
     {
-        Transform[] children = new Transform[transform.childCount];
         int j = 0;
         for (int i = 0; i < transform.childCount; ++i)
         {

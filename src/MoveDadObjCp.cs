@@ -67,8 +67,7 @@ public class MoveDadObjCp : MonoBehaviour {
             // branch below.
             if (transform.FindChild("f3"))
             {
-                GameObject xiandan = transform.FindChild("f3").gameObject;
-                xiandan.name = "f4";
+                transform.FindChild("f3").gameObject.name = "f4";
             }
             
             rigidbody2D.velocity = new Vector2(0, 0);

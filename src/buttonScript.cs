@@ -131,16 +131,16 @@ public class buttonScript : MonoBehaviour
 		if(btn_type == "LevelCompleteNext")
 		{
 			Time.timeScale = 1f;
-			int num = Application.loadedLevel;
-			num++;
+			int nextLevel = Application.loadedLevel;
+			nextLevel++;
             // Loading scene n+1 unlocks n, since level buttons map "BtnK" to scene K+1; the check
             // keeps a higher saved unlock from being lowered. Example: finishing scene 4 loads 5
             // and stores 4.
-            if (PlayerPrefs.GetInt("level-unlock") < (num - 1))
+            if (PlayerPrefs.GetInt("level-unlock") < (nextLevel - 1))
             {
-                PlayerPrefs.SetInt("level-unlock", num - 1);
+                PlayerPrefs.SetInt("level-unlock", nextLevel - 1);
             }
-			Application.LoadLevel(num);
+			Application.LoadLevel(nextLevel);
 			
 			
 		}
@@ -159,10 +159,9 @@ public class buttonScript : MonoBehaviour
       
 		else if(btn_type == "LevelFailRetry" || btn_type == "LevelCompleteRetry")
 		{		
-			int num = Application.loadedLevel;
 			Time.timeScale = 1f;
 			LevelSuccessScript.IsDialogComplete = false;
-			Application.LoadLevel(num);
+			Application.LoadLevel(Application.loadedLevel);
 		}
 		else if(btn_type == "PlayGame")
 		{
@@ -197,9 +196,8 @@ public class buttonScript : MonoBehaviour
 		}
 		else if(btn_type == "TopGameRetry" && !LevelSuccessScript.IsDialogComplete)
 		{
-			int num = Application.loadedLevel;
 			Time.timeScale = 1f;
-			Application.LoadLevel(num);
+			Application.LoadLevel(Application.loadedLevel);
 		}
 		else if(btn_type == "restart")
 		{
