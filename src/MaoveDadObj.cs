@@ -17,7 +17,7 @@ public class MaoveDadObj : MonoBehaviour
     bool BeeReturn = false;
     bool ManReturn = false;
     public float LoopTime = 1;
-    float t1;
+    float nextHitTime;
     GameObject red;
     GameObject red1;
     public Vector3 childpos;
@@ -39,7 +39,7 @@ public class MaoveDadObj : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        t1 = 0f;
+        nextHitTime = 0f;
         rigidbody2D.velocity = new Vector2(x, y);
         AudioSourceDie = gameObject.AddComponent<AudioSource>();
         AudioSourceDie.loop = false;
@@ -294,19 +294,19 @@ public class MaoveDadObj : MonoBehaviour
 
         }
 
-        if (coll.gameObject.name == "wall4" && Time.time > t1)
+        if (coll.gameObject.name == "wall4" && Time.time > nextHitTime)
         {
             WallTrigger = true;
 
-            // t1 is 0 only on the first wall contact, so the stop and hit animation start once.
-            // Afterwards t1 paces the blows in OnTriggerStay2D.
-            if (t1 == 0)
+            // nextHitTime is 0 only on the first wall contact, so the stop and hit animation start once.
+            // Afterwards nextHitTime paces the blows in OnTriggerStay2D.
+            if (nextHitTime == 0)
             {
 
                 rigidbody2D.velocity = new Vector2(0, 0);
                 animate = GetComponent<Animator>();
                 animate.SetInteger("hit_active", 1);
-                t1 = Time.time + LoopTime;
+                nextHitTime = Time.time + LoopTime;
             }
 
         }
@@ -333,9 +333,9 @@ public class MaoveDadObj : MonoBehaviour
     {
         // Each LoopTime seconds of contact adds 0.03 to wall_collide.POWER and plays the break
         // sound. With LoopTime 1 that is 0.03 per second per creature. Bees never batter the wall.
-        if (coll.gameObject.name == "wall4" && Time.time > t1 && gameObject.name != "bee" && gameObject.name != "BeeBig")
+        if (coll.gameObject.name == "wall4" && Time.time > nextHitTime && gameObject.name != "bee" && gameObject.name != "BeeBig")
         {
-            t1 = Time.time + LoopTime;
+            nextHitTime = Time.time + LoopTime;
             wall_collide.POWER += 0.03f;
             AudioSourceWall.Play();
         }

@@ -8,13 +8,13 @@ public class MoveDadObjCp : MonoBehaviour {
     public float y = 0f;
     public float LoopTime=1.0f;
     private float NextAnimationTime;
-    private float t1=0;
+    private float nextHitTime=0;
     private GameObject red;
     private bool IsAddt=true;
     
 	// Use this for initialization
 	void Start () {
-        t1 = 0;
+        nextHitTime = 0;
         rigidbody2D.velocity = new Vector2(x, y);
 	}
     void Update()
@@ -87,27 +87,27 @@ public class MoveDadObjCp : MonoBehaviour {
             rigidbody2D.velocity = new Vector2(-x, y);
             transform.GetChild(0).gameObject.SetActive(true);
         }
-        if (coll.gameObject.name == "wall4"&&Time.time>t1)
+        if (coll.gameObject.name == "wall4"&&Time.time>nextHitTime)
         {
             WallTrigger = true;
-            // The stop and hit animation run only on the first contact, while t1 is still 0.
-            if(t1==0)
+            // The stop and hit animation run only on the first contact, while nextHitTime is still 0.
+            if(nextHitTime==0)
             {
                 rigidbody2D.velocity = new Vector2(0, 0);
                 animate = GetComponent<Animator>();
                 animate.SetInteger("hit_active", 1);
-                t1 = Time.time + LoopTime;             
+                nextHitTime = Time.time + LoopTime;             
             }
         }
     }
 
     void OnTriggerStay2D(Collider2D coll)
     {
-        if ( coll.gameObject.name == "wall4"&&Time.time>t1)
+        if ( coll.gameObject.name == "wall4"&&Time.time>nextHitTime)
         {
             // POWER grows by 0.1 once per LoopTime while the monster stays at the wall, so
             // LoopTime 1 gives 0.1 per second.
-            t1 = Time.time + LoopTime;
+            nextHitTime = Time.time + LoopTime;
             wall_collide.POWER += 0.1f;
         }
     }

@@ -18,7 +18,7 @@ public class maove_man : MonoBehaviour {
 	Animator anim;
 	bool IsFruit =false ;
 	bool WallTrigger = false;
-	float t1 = 0f;
+	float nextHitTime = 0f;
 	public float LoopTime = 1;
 	bool IsAddt = true;
 	GameObject red;
@@ -179,17 +179,17 @@ public class maove_man : MonoBehaviour {
 			transform.eulerAngles = new Vector3(0f,180f,0f);
 			rigidbody2D.velocity = new Vector2(-x,y);
 		}
-		if(coll.gameObject.name == "wall4" && Time.time >t1)
+		if(coll.gameObject.name == "wall4" && Time.time >nextHitTime)
 		{
 			WallTrigger = true;
-			// t1 is 0 only on the first wall touch, so the stop and hit animation start once;
+			// nextHitTime is 0 only on the first wall touch, so the stop and hit animation start once;
 			// later hits come from OnTriggerStay2D.
-			if(t1 ==0)
+			if(nextHitTime ==0)
 			{
 				rigidbody2D.velocity = new Vector2 (0, 0);
 				anim = GetComponent<Animator>();
 				anim.SetInteger("hit_active",1);
-				t1 = Time.time+LoopTime;
+				nextHitTime = Time.time+LoopTime;
 			}	
 		}
 	}
@@ -208,8 +208,8 @@ public class maove_man : MonoBehaviour {
 	/// While at the wall, every LoopTime seconds adds 0.04 to wall_collide.POWER and plays the
 	/// break sound; e.g. LoopTime 1 adds 0.4 over ten seconds.
 	/// </summary>
-	void OnTriggerStay2D(Collider2D coll){ if(coll.gameObject.name == "wall4" && Time.time > t1) {			
-				t1 = Time.time + LoopTime;
+	void OnTriggerStay2D(Collider2D coll){ if(coll.gameObject.name == "wall4" && Time.time > nextHitTime) {			
+				nextHitTime = Time.time + LoopTime;
 				wall_collide.POWER += .04f;
 				AudioSourceWall.Play();
 		}
