@@ -298,8 +298,8 @@ public class MaoveDadObj : MonoBehaviour
         {
             WallTrigger = true;
 
-            // nextHitTime is 0 only on the first wall contact, so the stop and hit animation start once.
-            // Afterwards nextHitTime paces the blows in OnTriggerStay2D.
+            // nextHitTime is 0 only on the first wall contact, so the stop and hit animation start
+            // once. Afterwards nextHitTime paces the blows in OnTriggerStay2D.
             if (nextHitTime == 0)
             {
 

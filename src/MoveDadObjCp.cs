@@ -90,7 +90,7 @@ public class MoveDadObjCp : MonoBehaviour {
         if (coll.gameObject.name == "wall4"&&Time.time>nextHitTime)
         {
             WallTrigger = true;
-            // The stop and hit animation run only on the first contact, while nextHitTime is still 0.
+            // The stop and hit animation run only on the first contact, while nextHitTime is 0.
             if(nextHitTime==0)
             {
                 rigidbody2D.velocity = new Vector2(0, 0);

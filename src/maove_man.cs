@@ -182,8 +182,8 @@ public class maove_man : MonoBehaviour {
 		if(coll.gameObject.name == "wall4" && Time.time >nextHitTime)
 		{
 			WallTrigger = true;
-			// nextHitTime is 0 only on the first wall touch, so the stop and hit animation start once;
-			// later hits come from OnTriggerStay2D.
+			// nextHitTime is 0 only on the first wall touch, so the stop and hit animation start
+			// once; later hits come from OnTriggerStay2D.
 			if(nextHitTime ==0)
 			{
 				rigidbody2D.velocity = new Vector2 (0, 0);
